@@ -1,0 +1,9 @@
+using UnityEngine;
+using Melnolix;
+
+/// <summary>
+/// Combo trigger.
+/// </summary>
+public class ComboTrigger : MonoBehaviour 
+{
+}

@@ -1,0 +1,67 @@
+namespace Melnolix
+{
+    using System;
+    using UnityEngine;
+    using UnityEngine.UI;
+
+    /// <summary>
+    /// Tutorial pages shown on first start; once finished, a PlayerPrefs key records it.
+    /// </summary>
+    public class GuideWnd : Common<GuideWnd>
+    {
+        private int Count;
+        private GameObject goGuideWnd;
+        public FinishGuideCallback FinisGuide;
+        private string GuideKey = "GuideKey";
+
+        /// <summary>
+        /// Only the presence of the key matters, not its stored value.
+        /// </summary>
+        public bool CheckPrefs()
+        {
+            return PlayerPrefs.HasKey(this.GuideKey);
+        }
+
+        public void Init()
+        {
+            GameObject target = GameObject.Find("/GameSingleton");
+            this.goGuideWnd = Utility.Control("GuideWnd", target);
+            UUIEventListener.Get(this.goGuideWnd).onClick = new UUIEventListener.VoidDelegate(this.OnClickBtnImg);
+        }
+
+        private void OnClickBtnImg(GameObject go)
+        {
+            SoundManager.Inst.PlayingSound("ClickBtn");
+            // Count is never reset, so after a second Show the pages resume from the old count;
+            // pages 1 to 4 are shown, and the fifth click finishes.
+            this.Count++;
+            if (this.Count > 4)
+            {
+                PlayerPrefs.SetInt(this.GuideKey, this.Count);
+                Utility.Show(this.goGuideWnd, false);
+                if (this.FinisGuide != null)
+                {
+                    this.FinisGuide();
+                }
+            }
+            else
+            {
+                RawImage component = this.goGuideWnd.GetComponent<RawImage>();
+                // The texture is null if the page resource is missing.
+                component.texture = Resources.Load("UITextures/GuideWnd/" + this.Count.ToString()) as Texture2D;
+            }
+        }
+
+        public void Show(bool bShow, FinishGuideCallback callback)
+        {
+            Utility.Show(this.goGuideWnd, bShow);
+            // The callback is replaced on every Show; it runs only from the finishing click.
+            this.FinisGuide = callback;
+            int num = 1;
+            RawImage component = this.goGuideWnd.GetComponent<RawImage>();
+            component.texture = Resources.Load("UITextures/GuideWnd/" + num.ToString()) as Texture2D;
+        }
+
+        public delegate void FinishGuideCallback();
+    }
+}

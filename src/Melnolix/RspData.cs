@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Melnolix
+{
+    public class RspData
+    {
+        public int code;
+        public string msg;
+    }
+}
