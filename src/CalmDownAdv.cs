@@ -35,11 +35,13 @@ public class CalmDownAdv : MonoBehaviour {
         }
         mPreTime = calmdown;
         // Turns the saved remaining seconds back into elapsed time, so Update continues from
-        // there. For example, saved 120 with calmMax 300 gives deltaTime 180 and calmdown 120.
+        // there. For example, saved 120 with calmMax 300 gives deltaTime 180 and calmdown 120. A
+        // finished countdown starts the next from zero.
         deltaTime = calmMax - calmdown;
 
         if (calmdown <= 0)
         {
+            deltaTime = 0;
             CalmDown = false;
         }
         else

@@ -32,7 +32,7 @@ public class DllImportMgr : MonoBehaviour {
             return;
         }
 
-        if (!Common<Config>.Inst.bOBVINORLogin)
+        if (!Common<Config>.Inst.bDHSDKLogin)
         {
             Common<DllImport>.Inst.Login();
         }
@@ -44,17 +44,17 @@ public class DllImportMgr : MonoBehaviour {
 
     private void Co_OBVINORInit()
     {
-        Common<DllImport>.Inst.OBVINORInit();
+        Common<DllImport>.Inst.DHSDKInit();
     }
 
     public void OBVINORInit( string msg)
     {
-        Common<Config>.Inst.bOBVINORInit = true;
+        Common<Config>.Inst.bDHSDKInit = true;
     }
 
     public void Login( string msg)
     {
-        Common<Config>.Inst.bOBVINORLogin = true;
+        Common<Config>.Inst.bDHSDKLogin = true;
         Common<DllImport>.Inst.Pay(curpayType);
     }
 

@@ -143,7 +143,7 @@ public class PatternProcess : MonoBehaviour
         int curLevel = Common<GameCom>.Inst.GetCurLevel();
 
         // In any other race mode the caches keep their previous contents.
-        if (Common<GameCom>.Inst.raceMode == RaceMode.Survival)
+        if (Common<GameCom>.Inst.raceMode == RaceMode.Story)
         {
             mLevelListCache = Common<GameCom>.Inst.LoadUnits(curLevel);
             mRewardListCache = Common<GameCom>.Inst.LoadRewards(curLevel);

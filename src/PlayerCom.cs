@@ -311,7 +311,7 @@ public class PlayerCom : Melnolix.Common<PlayerCom>
             return;
         }
 
-        LoginCom.rspData rspdata = JsonMapper.ToObject<LoginCom.rspData>(www.text, true);
+        LoginCom.rspData rspdata = JsonMapper.ToObject<LoginCom.rspData>(www.text);
 
         // 200 replaces the stored response and refreshes the UI, and 201 only shows the code. Any
         // other code changes nothing.

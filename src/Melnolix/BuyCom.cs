@@ -76,7 +76,7 @@ namespace Melnolix
                 return;
             }
 
-            mRspData = JsonMapper.ToObject<RspData>(www.text, true);
+            mRspData = JsonMapper.ToObject<RspData>(www.text);
 
             if (mRspData.code == 200)
             {
@@ -98,7 +98,7 @@ namespace Melnolix
                 return;
             }
 
-            mRspData = JsonMapper.ToObject<RspData>(www.text, true);
+            mRspData = JsonMapper.ToObject<RspData>(www.text);
 
             if (mRspData.code == 200)
             {
@@ -121,7 +121,7 @@ namespace Melnolix
                 return;
             }
 
-            mRspData = JsonMapper.ToObject<RspData>(www.text, true);
+            mRspData = JsonMapper.ToObject<RspData>(www.text);
 
             if (mRspData.code == 200)
             {

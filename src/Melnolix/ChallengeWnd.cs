@@ -222,6 +222,7 @@ namespace Melnolix
         private void OnClickBtnStart(BaseEventData arg0)
         {
             SoundManager.Inst.PlayingSound("ClickBtn");
+            if (this.mbLock) return;
             if (Common<GuideWnd>.Inst.CheckPrefs())
             {
                 this.EnterStart();
@@ -260,7 +261,7 @@ namespace Melnolix
 
         /// <summary>
         /// unlock is true when the current stage is owned. A locked stage shows the unlock button
-        /// and a greyed start button; the start click itself is not blocked here.
+        /// and a greyed start button; OnClickBtnStart refuses it through mbLock.
         /// </summary>
         private void ShowUnLock(bool unlock)
         {
@@ -268,17 +269,17 @@ namespace Melnolix
             Text component = this.mGoDic["Price"].GetComponent<Text>();
             InfoUnit item = Singleton<LevelInfoManager>.Inst.GetItem(this.mCurIndex + 1);
             component.text = item.CostGem.ToString();
-            // Score, info and button visibility refresh only when the lock state flips; the price
-            // and the grey state refresh on every call.
+            // Info and button visibility change only when the lock state flips; the price, the
+            // score and the grey state refresh on every call.
             if (this.mGoDic["BtnUnLock"].activeSelf != this.mbLock)
             {
                 this.mGoDic["BtnUnLock"].SetActive(this.mbLock);
                 this.mGoDic["InfoRoot"].SetActive(unlock);
-                Text text2 = this.mGoDic["PerScore"].GetComponent<Text>();
-                int score = Common<LoginCom>.Inst.RspData.pdata.stages[this.mCurIndex].score;
-                text2.text = score.ToString();
-                this.mGoDic["Perfect"].SetActive(score != item.Perfect);
             }
+            Text text2 = this.mGoDic["PerScore"].GetComponent<Text>();
+            int score = Common<LoginCom>.Inst.RspData.pdata.stages[this.mCurIndex].score;
+            text2.text = score.ToString();
+            this.mGoDic["Perfect"].SetActive(score != item.Perfect);
             Utility.SetBtnGray(this.mGoDic["BtnStart"], this.mbLock);
         }
 

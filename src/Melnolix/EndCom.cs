@@ -83,7 +83,7 @@ namespace Melnolix
                 return;
             }
 
-            mRspData = JsonMapper.ToObject<RspData>(www.text, true);
+            mRspData = JsonMapper.ToObject<RspData>(www.text);
 
             if (mRspData.code == 200)
             {

@@ -174,8 +174,8 @@ namespace Melnolix
             score = (int) ((((distance + (coinMax * 0x32)) + (gemMax * 0x32)) + (comboMax * 100)) + (attCount * 450));
             this.mTotalScore.text = score.ToString();
             int curLevel = Common<GameCom>.Inst.GetCurLevel();
-            // Only challenge races report stage progress; other modes send 0.
-            if (Common<GameCom>.Inst.raceMode == RaceMode.Challenge)
+            // Only story races report stage progress; other modes send 0.
+            if (Common<GameCom>.Inst.raceMode == RaceMode.Story)
             {
                 float num8 = Common<PlayerCom>.Inst.CurStageProgressGet();
                 Common<EndCom>.Inst.SingleMatch(curLevel, coinMax, gemMax, comboMax, attCount, distance, score, num8);

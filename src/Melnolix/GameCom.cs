@@ -230,10 +230,6 @@ namespace Melnolix
         // after check ok, do init
         public void Init()
         {
-            // Forces both settings on and stores 1 for each. MainScript.Init calls SomePlayerPrefs
-            // before this, so the values read there are overwritten here.
-            SoundSet(true);
-            MusicSet(true);
             LoadTxt();
             // PlayerCom.Init must already have found the player object. Without one, InitPlayers
             // dereferences null and throws.

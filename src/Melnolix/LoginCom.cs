@@ -84,7 +84,7 @@ namespace Melnolix
 
             // Stored before SaveData and the UI events below, so any of them that read mRspData
             // see this response.
-            Common<LoginCom>.Inst.mRspData = JsonMapper.ToObject<rspData>(content, true);
+            Common<LoginCom>.Inst.mRspData = JsonMapper.ToObject<rspData>(content);
 
             // 更新本地玩家记录
             Common<DataPrefs>.Inst.SaveData();
