@@ -98,7 +98,8 @@ static class Program
         return GameObject.Find(name);
     }
 
-    /// <summary>Every shown window: its texts, its inactive named children, its grayed images; then the music.</summary>
+    /// <summary>Every shown window: its texts, its inactive named children, its grayed images, its progress
+    /// bars; then the music, and in a race the track's blocks and the police car's distance behind the player.</summary>
     static void Show()
     {
         foreach (GameObject wnd in Windows().Where(Shown))
@@ -116,11 +117,21 @@ static class Program
                 if (text != null) Console.WriteLine(PathIn(wnd, go) + " = " + text.text);
                 RawImage img = go.GetComponent<RawImage>();
                 if (img != null && img.material != null) Console.WriteLine(PathIn(wnd, go) + " (gray)");
+                ProgressBar bar = go.GetComponent<ProgressBar>();
+                if (bar != null) Console.WriteLine(PathIn(wnd, go) + " = " + Mathf.RoundToInt(100 * bar.goProgreesBar.transform.localPosition.x
+                    / bar.goProgreesBar.GetComponent<RawImage>().rectTransform.rect.width) + "%");
             }
         }
         GameObject musicGo = GameObject.Find("/GameSingleton/G_Mgr/Music");
         AudioSource music = musicGo != null ? musicGo.GetComponent<AudioSource>() : null;
         if (music != null)
             Console.WriteLine("music = " + (music.clip != null ? music.clip.name : "none") + (music.isPlaying ? " (playing)" : " (stopped)"));
+        List<int> blocks = Engine.SceneObjects(false).Where(go => go.name.StartsWith("Floor_"))
+            .Select(go => int.Parse(go.name.Substring(6).Split('_')[0])).OrderBy(i => i).ToList();
+        if (blocks.Count > 0) Console.WriteLine("track = " + blocks.First() + ".." + blocks.Last() + " (" + blocks.Count + " blocks)");
+        GameObject player = GameObject.Find("/PreCache/Player0");
+        GameObject police = GameObject.Find("/PreCache/Police");
+        if (blocks.Count > 0 && player != null && police != null)
+            Console.WriteLine("police = " + (player.transform.position.z - police.transform.position.z).ToString("F1", CultureInfo.InvariantCulture) + " behind");
     }
 }

@@ -81,9 +81,10 @@ namespace DG.Tweening
             {
                 apply = begin();
             }
-            while (time >= duration)
+            // Frame times add up with rounding errors: a leg within 0.1 ms of its end is over.
+            while (time >= duration - 1e-4f)
             {
-                time -= duration;
+                time = Math.Max(time - duration, 0);
                 leg++;
                 apply(Eased(leg - 1, 1));
                 if (onStepComplete != null)
