@@ -88,14 +88,15 @@ static class Program
         return wnd.name + "/" + path;
     }
 
-    /// <summary>An object by /path, else by name or path end in the shown windows, else anywhere active.</summary>
+    /// <summary>An object by /path, else by name or path end in the shown windows (a hidden window
+    /// can't be clicked).</summary>
     static GameObject Resolve(string name)
     {
         if (name.StartsWith("/")) return GameObject.Find(name);
         foreach (GameObject wnd in Windows().Where(Shown))
             foreach (Transform t in wnd.GetComponentsInChildren<Transform>())
                 if (("/" + PathIn(wnd, t.gameObject)).EndsWith("/" + name)) return t.gameObject;
-        return GameObject.Find(name);
+        return null;
     }
 
     /// <summary>Every shown window: its texts, its inactive named children, its grayed images, its progress

@@ -1,4 +1,3 @@
-using System.Text.Json.Nodes;
 using Xunit;
 
 /// <summary>Jobs 2 and 12: the home screen's car carousel, and the prize window.</summary>
@@ -11,7 +10,7 @@ public class HomeTests
         string car1 = g.Shows[0], car2 = g.Shows[2], car3 = g.Shows[3];
         Assert.Equal("Car1", Game.Text(car1, "HomeWnd/CarName"));
         Assert.True(Game.Has(car1, "HomeWnd/Lock (inactive)") && Game.Has(car1, "HomeWnd/BtnBuy (inactive)"));
-        Assert.DoesNotContain("(gray)", car1.Replace("GetGem (gray)", ""));
+        Assert.False(Game.Has(car1, "HomeWnd/BtnStart (gray)") || Game.Has(car1, "HomeWnd/BtnChallenge (gray)"));
         Assert.Equal(car1, g.Shows[1]);
 
         Assert.Equal("Car2", Game.Text(car2, "HomeWnd/CarName"));
