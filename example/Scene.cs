@@ -129,7 +129,7 @@ static class Scene
         {
             GameObject tile = Button("Music" + i, grid);
             tile.transform.localPosition = new Vector3(500 * (i - 1), 0, 0);
-            Label("TEXT" + i, tile);
+            Label("TEXT" + i, tile).text = "Stage " + i;
         }
 
         GameObject prize = Counters(Node("PrizeWnd", canvas));

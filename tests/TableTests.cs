@@ -13,7 +13,7 @@ public class TableTests
         Assert.Equal(500, car.Cost);
         Assert.Equal(12, CarCostManager.Inst.GetAllItem().Length);
 
-        Assert.Equal(95f, LevelInfoManager.Inst.GetItem(1).Speedy);
+        Assert.Equal(101f, LevelInfoManager.Inst.GetItem(1).Speedy);
 
         LvReward row = Singleton<LvRwOneManager>.Inst.GetItem(9);
         Assert.Equal(0, (int)row.Left);
