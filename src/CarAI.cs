@@ -442,6 +442,7 @@ public class CarAI : MonoBehaviour
 
         // Restarts the think timer so the car does not change lane right after a reset.
         aiThinkLastTime = Time.time;
+        Attckcount = 0;
         mState = AI.NORMAL;  
         Speed = Common<PlayerCom>.Inst.GetSpeed();
         vPosStart.x = x_offset;

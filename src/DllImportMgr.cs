@@ -18,6 +18,7 @@ public class DllImportMgr : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         Inst = this;
+        Co_OBVINORInit();
 	}
 
     SmartInt curpayType = 0;

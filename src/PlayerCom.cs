@@ -91,9 +91,10 @@ public class PlayerCom : Melnolix.Common<PlayerCom>
 
     public void Reset()
     {
-        // Same values as Init, but keeps the existing player object and mPosStart, then moves the
-        // player back to that start.
+        // Same values as Init, and mPureDis back to 0, but keeps the existing player object and
+        // mPosStart, then moves the player back to that start.
         mDistance = 0.0f;
+        mPureDis = 0.0f;
         mCoin = 1;
         mGem = 1;
         mCoinMax = 0;

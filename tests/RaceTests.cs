@@ -100,6 +100,18 @@ public class RaceTests
     }
 
     [Fact]
+    public void RestartedRaceStartsAfreshWithoutTheLastRacesHitsOrProgress()
+    {
+        // A missile hit and 5.5 s of road, then a restarted race caught after 51 of its own.
+        string data = Game.NewData();
+        Game g = Game.Run(data, Game.StoryRace + ";wait 4.5;key W;wait 1;click BtnPause;click BtnReStart;" + TwoBarriers + ";show");
+        Assert.Equal(51, Game.Number(g.Shows[2], "EndWnd/DISTANCE"));
+        Assert.Equal("0", Game.Text(g.Shows[2], "EndWnd/ENERMY"));
+        Assert.Equal(0, (int)Record.Read(data)["SumEnermy"]);
+        Assert.InRange((float)Record.Read(data)["StageProc"], 0.05f, 0.07f);
+    }
+
+    [Fact]
     public void PauseResumeRestartAndHomeDuringARace()
     {
         Game g = Game.Run(Game.NewData(), Game.StoryRace + ";wait 3;click BtnPause;show;wait 2;show;click BtnResume;wait 1;show"

@@ -46,6 +46,8 @@ public class ShopTests
         string data = Game.NewData();
         Game g = Game.Run(data, "click BtnStore;click StoreWnd/Item1;wait 0.1;show;click BtnOk;click StoreWnd/Item7;wait 0.1;show");
         Assert.Equal(" not enough coin ! ", Game.Text(g.Shows[0], "MessageBox/Info"));
+        Assert.Contains("[phone] InitDHSDK", g.Output);
+        Assert.DoesNotContain("UnityAndroid is null!!", g.Output);
         int login = g.Output.IndexOf("[phone] Login\n");
         Assert.True(login > 0 && g.Output.IndexOf("[phone] Pay ", login) > login);
         Assert.Equal("Pay Failed ! please retry", Game.Text(g.Shows[1], "MessageBox/Info"));

@@ -24,7 +24,13 @@ namespace PhoneSdk
             Debug.Log("[phone] " + call);
         }
 
-        public void InitDHSDK() { Record("InitDHSDK"); }
+        /// <summary>The SDK starts and hands over the device's id.</summary>
+        public void InitDHSDK()
+        {
+            Record("InitDHSDK");
+            Engine.SendMessage(Receiver, "OBVINORInit", "");
+            Engine.SendMessage(Receiver, "DidSet", SystemInfo.deviceUniqueIdentifier);
+        }
 
         /// <summary>The ad is always watched to the end.</summary>
         public void PlayAdv(int adType)
