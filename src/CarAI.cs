@@ -446,6 +446,8 @@ public class CarAI : MonoBehaviour
         mState = AI.NORMAL;  
         Speed = Common<PlayerCom>.Inst.GetSpeed();
         vPosStart.x = x_offset;
+        x_axis = x_offset;
+        myDir = Controller.Position.Middle;
         vPosTrace = vPosStart;
         transform.localPosition = vPosStart;
     }

@@ -41,7 +41,7 @@ public class LoadingScene : MonoBehaviour
 
     /// <summary>
     /// The scene loads asynchronously despite the name. The callback and arguments are stored after
-    /// the coroutine has started.
+    /// the coroutine has started, and the callback runs once the load finishes.
     /// </summary>
     public void LoadSync(string sceneName,
         LoadingScene.CallBackLoading callback, params object[] args)
@@ -65,6 +65,8 @@ public class LoadingScene : MonoBehaviour
         {
             bMutex = false;
             MainScript.Instance.Init();
+            if (loadFinishedFunc != null)
+                loadFinishedFunc(innerArgs);
         }
     }
 }

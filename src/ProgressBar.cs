@@ -79,8 +79,8 @@ public class ProgressBar : MonoBehaviour {
 
         if (ProgMod == Mode.Smooth)
         {
-            Vector3 tmpPos = Vector3.Lerp(vCurPos , vDstPos ,0.3f);
-            goProgreesBar.transform.localPosition = tmpPos;
+            vCurPos = Vector3.Lerp(vCurPos , vDstPos ,0.3f);
+            goProgreesBar.transform.localPosition = vCurPos;
         }
 	}
 

@@ -18,10 +18,10 @@ public class UIInput : MonoBehaviour
     public deMoveUpCallBack MoveUpCallBack = null;
     public deMoveDownCallBack MoveDownCallBack = null;
 
-    // Use this for initialization
-    void Start()
+    // Update is called once per frame
+    void Update()
     {
-        InvokeRepeating("UpdateUIAction", 0.2f, 0.02f);
+        UpdateUIAction();
     }
 
     void UpdateUIAction()

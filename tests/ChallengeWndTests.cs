@@ -50,8 +50,8 @@ public class ChallengeWndTests
         });
         Game g = Game.Run(data, "click BtnChallenge;wait 0.1;show;key D;wait 0.5;show");
         Assert.Equal("900", Game.Text(g.Shows[0], "ChanllengeWnd/InfoRoot/PerScore"));
-        Assert.False(Game.Has(g.Shows[0], "ChanllengeWnd/InfoRoot/Perfect (inactive)"));
+        Assert.True(Game.Has(g.Shows[0], "ChanllengeWnd/InfoRoot/Perfect (inactive)"));
         Assert.Equal("3200", Game.Text(g.Shows[1], "ChanllengeWnd/InfoRoot/PerScore"));
-        Assert.True(Game.Has(g.Shows[1], "ChanllengeWnd/InfoRoot/Perfect (inactive)"));
+        Assert.False(Game.Has(g.Shows[1], "ChanllengeWnd/InfoRoot/Perfect (inactive)"));
     }
 }

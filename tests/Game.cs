@@ -64,7 +64,7 @@ public class Game
     }
 
     /// <summary>The first start's guide, clicked through to the race.</summary>
-    public const string Guide = "click GuideWnd;click GuideWnd;click GuideWnd;click GuideWnd;click GuideWnd";
+    public const string Guide = "click GuideWnd;click GuideWnd;click GuideWnd;click GuideWnd";
 
     /// <summary>A story race from the home screen of a first start.</summary>
     public const string StoryRace = "click BtnStart;" + Guide;

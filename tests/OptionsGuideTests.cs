@@ -21,7 +21,7 @@ public class OptionsGuideTests
     public void FirstStartShowsTheGuidePageByPageThenTheRaceAndALaterStartSkipsIt()
     {
         string data = Game.NewData();
-        Game first = Game.Run(data, "click BtnStart;wait 0.1;show;click GuideWnd;click GuideWnd;show;click GuideWnd;show;"
+        Game first = Game.Run(data, "click BtnStart;wait 0.1;show;click GuideWnd;show;click GuideWnd;show;"
             + "click GuideWnd;show;click GuideWnd;wait 0.5;show");
         for (int page = 1; page <= 4; page++)
         {

@@ -87,11 +87,13 @@ public class RaceTests
         int score = Game.Number(a, "EndWnd/DISTANCE") + 50 * Game.Number(a, "EndWnd/GOLD") + 50 * Game.Number(a, "EndWnd/GEM")
             + 100 * Game.Number(a, "EndWnd/COMBO") + 450 * Game.Number(a, "EndWnd/ENERMY");
         Assert.Equal(score, Game.Number(a, "EndWnd/TOTALSCORE"));
-        Assert.Equal(Game.Number(a, "EndWnd/GOLD") / 2, Game.Number(a, "EndWnd/TxtCoin"));
+        // Rewards are half the coins and a tenth of the gems, rounded up.
+        Assert.Equal((Game.Number(a, "EndWnd/GOLD") + 1) / 2, Game.Number(a, "EndWnd/TxtCoin"));
+        Assert.Equal((Game.Number(a, "EndWnd/GEM") + 9) / 10, Game.Number(a, "EndWnd/TxtGem"));
         Assert.Equal("0", Game.Text(restarted, "StartWnd/CoinIcon/TxtCoin"));
         Assert.True(Game.Has(restarted, "track = 0..9 (10 blocks)"));
         Assert.True(Game.Number(b, "EndWnd/TOTALSCORE") < score);
-        int coins = Game.Number(a, "EndWnd/GOLD") / 2 + Game.Number(b, "EndWnd/GOLD") / 2;
+        int coins = (Game.Number(a, "EndWnd/GOLD") + 1) / 2 + (Game.Number(b, "EndWnd/GOLD") + 1) / 2;
         Assert.Equal(coins, Game.Number(home, "HomeWnd/CoinIcon/TxtCoin"));
         string save = File.ReadAllText(Path.Combine(data, "SaveData.txt"));
         Assert.Contains("\"curCoin\":" + coins + ",", save);

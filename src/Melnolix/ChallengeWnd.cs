@@ -279,7 +279,7 @@ namespace Melnolix
             Text text2 = this.mGoDic["PerScore"].GetComponent<Text>();
             int score = Common<LoginCom>.Inst.RspData.pdata.stages[this.mCurIndex].score;
             text2.text = score.ToString();
-            this.mGoDic["Perfect"].SetActive(score != item.Perfect);
+            this.mGoDic["Perfect"].SetActive(score >= item.Perfect);
             Utility.SetBtnGray(this.mGoDic["BtnStart"], this.mbLock);
         }
 

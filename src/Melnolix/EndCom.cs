@@ -23,8 +23,8 @@ namespace Melnolix
         {
             var mode = Common<GameCom>.Inst.raceMode;
 
-            lastCoin = Mathf.CeilToInt(coin / 2);
-            lastGem = Mathf.CeilToInt(gem / 10);
+            lastCoin = Mathf.CeilToInt(coin / 2.0f);
+            lastGem = Mathf.CeilToInt(gem / 10.0f);
             Common<LoginCom>.Inst.RspData.pdata.curCoin += lastCoin;
             Common<LoginCom>.Inst.RspData.pdata.curGem += lastGem;
             Common<LoginCom>.Inst.RspData.pdata.BestScore = Common<LoginCom>.Inst.RspData.pdata.BestScore > score ? Common<LoginCom>.Inst.RspData.pdata.BestScore : score;

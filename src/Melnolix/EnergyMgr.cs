@@ -10,7 +10,7 @@ namespace Melnolix
     {
         /// <summary>
         /// Levels are bands of remaining energy. One is below 10, Two is 10 to 49, Three is 50 to
-        /// 129, and Max is above 130.
+        /// 129, and Max is 130 or more.
         /// </summary>
         public enum EnergyLv
         {
@@ -199,7 +199,7 @@ namespace Melnolix
             {
                 mEnergyLv = EnergyLv.Three;
             }
-            else if (mSum > (EnergyUnit.mEnergyLv1 + EnergyUnit.mEnergyLv2 + EnergyUnit.mEnergyLv3))
+            else if (mSum >= (EnergyUnit.mEnergyLv1 + EnergyUnit.mEnergyLv2 + EnergyUnit.mEnergyLv3))
             {
                 mEnergyLv = EnergyLv.Max;
             }
@@ -218,6 +218,7 @@ namespace Melnolix
         {
             switch (mEnergyLv)
             {
+                case EnergyLv.Max:
                 case EnergyLv.Three:
                     mEnUnitThree.ReducePoint(mSum - EnergyUnit.mEnergyLv1 - EnergyUnit.mEnergyLv2);
                     mEnUnitTwo.ReducePoint(EnergyUnit.mEnergyLv2);

@@ -32,8 +32,8 @@ namespace Melnolix
         private void OnClickBtnImg(GameObject go)
         {
             SoundManager.Inst.PlayingSound("ClickBtn");
-            // Count is never reset, so after a second Show the pages resume from the old count;
-            // pages 1 to 4 are shown, and the fifth click finishes.
+            // Show puts Count back to page 1; clicks show pages 2 to 4, and the fourth click
+            // finishes.
             this.Count++;
             if (this.Count > 4)
             {
@@ -58,6 +58,7 @@ namespace Melnolix
             // The callback is replaced on every Show; it runs only from the finishing click.
             this.FinisGuide = callback;
             int num = 1;
+            this.Count = num;
             RawImage component = this.goGuideWnd.GetComponent<RawImage>();
             component.texture = Resources.Load("UITextures/GuideWnd/" + num.ToString()) as Texture2D;
         }

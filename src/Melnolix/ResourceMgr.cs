@@ -213,9 +213,11 @@ namespace Melnolix
             {
                 mComboState = ComboState.Reding;
             }
-            else if (mCountMax >= mComboFly && mComboState != ComboState.Flying && mComboState != ComboState.Fly)
+            else if (mCountMax >= mComboFly && mComboState != ComboState.Flying && mComboState != ComboState.Fly
+                && mComboState != ComboState.Max)
             {
                 mComboState = ComboState.Flying;
+                SpeedUpTime = 0;
             }
             else if (mCountMax >= mComboFly && mComboState == ComboState.Fly)
             {
