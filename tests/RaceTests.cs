@@ -88,12 +88,13 @@ public class RaceTests
             + 100 * Game.Number(a, "EndWnd/COMBO") + 450 * Game.Number(a, "EndWnd/ENERMY");
         Assert.Equal(score, Game.Number(a, "EndWnd/TOTALSCORE"));
         // Rewards are half the coins and a tenth of the gems, rounded up.
-        Assert.Equal((Game.Number(a, "EndWnd/GOLD") + 1) / 2, Game.Number(a, "EndWnd/TxtCoin"));
+        int coinsA = (Game.Number(a, "EndWnd/GOLD") + 1) / 2;
+        Assert.Equal(coinsA, Game.Number(a, "EndWnd/TxtCoin"));
         Assert.Equal((Game.Number(a, "EndWnd/GEM") + 9) / 10, Game.Number(a, "EndWnd/TxtGem"));
         Assert.Equal("0", Game.Text(restarted, "StartWnd/CoinIcon/TxtCoin"));
         Assert.True(Game.Has(restarted, "track = 0..9 (10 blocks)"));
         Assert.True(Game.Number(b, "EndWnd/TOTALSCORE") < score);
-        int coins = (Game.Number(a, "EndWnd/GOLD") + 1) / 2 + (Game.Number(b, "EndWnd/GOLD") + 1) / 2;
+        int coins = coinsA + (Game.Number(b, "EndWnd/GOLD") + 1) / 2;
         Assert.Equal(coins, Game.Number(home, "HomeWnd/CoinIcon/TxtCoin"));
         string save = File.ReadAllText(Path.Combine(data, "SaveData.txt"));
         Assert.Contains("\"curCoin\":" + coins + ",", save);
