@@ -20,7 +20,7 @@ namespace Melnolix
         /// </summary>
         private float mMargin = 500f;
         /// <summary>
-        /// Must equal the nine tiles built in ScrollRectInit and stay within the length of
+        /// The number of stage tiles that ScrollRectInit builds; it must stay within the length of
         /// pdata.stages.
         /// </summary>
         private int mMaxIndex = 9;
@@ -71,30 +71,30 @@ namespace Melnolix
             // The name "ChanllengeWnd" must match the scene object exactly, misspelling included.
             this.goChallengeWnd = Utility.Control("ChanllengeWnd", target);
             this.mGoDic.Add("ChanllengeWnd", this.goChallengeWnd);
-            GameObject item = Utility.Control("CoinIcon", this.goChallengeWnd);
-            GameObject obj4 = Utility.Control("GemIcon", this.goChallengeWnd);
-            this.mGoDic.Add("CoinIcon", item);
-            this.mGoDic.Add("GemIcon", obj4);
-            GameObject obj5 = Utility.Control("TxtCoin", item);
-            GameObject obj6 = Utility.Control("TxtGem", obj4);
-            this.mGoDic.Add("TxtCoin", obj5);
-            this.mGoDic.Add("TxtGem", obj6);
-            GameObject obj7 = Utility.Control("BtnClose", this.goChallengeWnd);
-            GameObject obj8 = Utility.Control("BtnUnLock", this.goChallengeWnd);
-            GameObject obj9 = Utility.Control("Price", obj8);
-            GameObject obj10 = Utility.Control("InfoRoot", this.goChallengeWnd);
-            GameObject obj11 = Utility.Control("BtnStart", this.goChallengeWnd);
-            GameObject obj12 = Utility.Control("BtnStore", this.goChallengeWnd);
-            GameObject obj13 = Utility.Control("PerScore", obj10);
-            GameObject obj14 = Utility.Control("Perfect", obj10);
-            this.mGoDic.Add("InfoRoot", obj10);
-            this.mGoDic.Add("BtnClose", obj7);
-            this.mGoDic.Add("BtnUnLock", obj8);
-            this.mGoDic.Add("Price", obj9);
-            this.mGoDic.Add("PerScore", obj13);
-            this.mGoDic.Add("Perfect", obj14);
-            this.mGoDic.Add("BtnStart", obj11);
-            this.mGoDic.Add("BtnStore", obj12);
+            GameObject coinIcon = Utility.Control("CoinIcon", this.goChallengeWnd);
+            GameObject gemIcon = Utility.Control("GemIcon", this.goChallengeWnd);
+            this.mGoDic.Add("CoinIcon", coinIcon);
+            this.mGoDic.Add("GemIcon", gemIcon);
+            GameObject txtCoin = Utility.Control("TxtCoin", coinIcon);
+            GameObject txtGem = Utility.Control("TxtGem", gemIcon);
+            this.mGoDic.Add("TxtCoin", txtCoin);
+            this.mGoDic.Add("TxtGem", txtGem);
+            GameObject btnClose = Utility.Control("BtnClose", this.goChallengeWnd);
+            GameObject btnUnLock = Utility.Control("BtnUnLock", this.goChallengeWnd);
+            GameObject price = Utility.Control("Price", btnUnLock);
+            GameObject infoRoot = Utility.Control("InfoRoot", this.goChallengeWnd);
+            GameObject btnStart = Utility.Control("BtnStart", this.goChallengeWnd);
+            GameObject btnStore = Utility.Control("BtnStore", this.goChallengeWnd);
+            GameObject perScore = Utility.Control("PerScore", infoRoot);
+            GameObject perfect = Utility.Control("Perfect", infoRoot);
+            this.mGoDic.Add("InfoRoot", infoRoot);
+            this.mGoDic.Add("BtnClose", btnClose);
+            this.mGoDic.Add("BtnUnLock", btnUnLock);
+            this.mGoDic.Add("Price", price);
+            this.mGoDic.Add("PerScore", perScore);
+            this.mGoDic.Add("Perfect", perfect);
+            this.mGoDic.Add("BtnStart", btnStart);
+            this.mGoDic.Add("BtnStore", btnStore);
             this.EventRegister();
             // Runs after EventRegister; it adds "Grid" and the TEXT/Music keys that the move
             // handlers need.
@@ -122,20 +122,19 @@ namespace Melnolix
                     {
                         SoundManager.Inst.PlayingSound("Slide");
                         this.mPreIndex = this.mCurIndex;
-                        Vector3 localPosition = this.mGoDic["Grid"].transform.localPosition;
-                        Vector3 vector2 = localPosition;
+                        Vector3 target = this.mGoDic["Grid"].transform.localPosition;
                         // Moving left shifts the grid right by one margin, for example x 0 becomes
                         // 500.
-                        vector2.x = localPosition.x + this.mMargin;
+                        target.x += this.mMargin;
                         // The lock is only cleared when the tween completes; if the tween is
                         // killed early, input stays locked.
-                        this.mGoDic["Grid"].transform.DOLocalMove(new Vector3(vector2.x, vector2.y, vector2.z), 0.2f, false).OnComplete(delegate {
+                        this.mGoDic["Grid"].transform.DOLocalMove(target, 0.2f, false).OnComplete(delegate {
                             this.bMoveLock = false;
                         });
-                        int num2 = this.mCurIndex + 1;
-                        Text component = this.mGoDic["TEXT" + num2.ToString()].GetComponent<Text>();
-                        InfoUnit unit = Singleton<LevelInfoManager>.Inst.GetItem(num2);
-                        component.text = unit.Name;
+                        int stage = this.mCurIndex + 1;
+                        Text title = this.mGoDic["TEXT" + stage.ToString()].GetComponent<Text>();
+                        InfoUnit unit = Singleton<LevelInfoManager>.Inst.GetItem(stage);
+                        title.text = unit.Name;
                         bool unlock = Common<LoginCom>.Inst.RspData.pdata.stages[this.mCurIndex].unlock;
                         this.ShowUnLock(unlock);
                     }
@@ -167,17 +166,16 @@ namespace Melnolix
                     {
                         SoundManager.Inst.PlayingSound("Slide");
                         this.mPreIndex = this.mCurIndex;
-                        Vector3 localPosition = this.mGoDic["Grid"].transform.localPosition;
-                        Vector3 vector2 = localPosition;
+                        Vector3 target = this.mGoDic["Grid"].transform.localPosition;
                         // Moving right shifts the grid left, for example x 0 becomes -500.
-                        vector2.x = localPosition.x - this.mMargin;
-                        this.mGoDic["Grid"].transform.DOLocalMove(new Vector3(vector2.x, vector2.y, vector2.z), 0.2f, false).OnComplete(delegate {
+                        target.x -= this.mMargin;
+                        this.mGoDic["Grid"].transform.DOLocalMove(target, 0.2f, false).OnComplete(delegate {
                             this.bMoveLock = false;
                         });
-                        int num2 = this.mCurIndex + 1;
-                        Text component = this.mGoDic["TEXT" + num2.ToString()].GetComponent<Text>();
-                        InfoUnit unit = Singleton<LevelInfoManager>.Inst.GetItem(num2);
-                        component.text = unit.Name;
+                        int stage = this.mCurIndex + 1;
+                        Text title = this.mGoDic["TEXT" + stage.ToString()].GetComponent<Text>();
+                        InfoUnit unit = Singleton<LevelInfoManager>.Inst.GetItem(stage);
+                        title.text = unit.Name;
                         bool unlock = Common<LoginCom>.Inst.RspData.pdata.stages[this.mCurIndex].unlock;
                         this.ShowUnLock(unlock);
                     }
@@ -204,8 +202,8 @@ namespace Melnolix
         {
             SoundManager.Inst.PlayingSound("ClickBtn");
             InfoUnit item = Singleton<LevelInfoManager>.Inst.GetItem(this.mCurIndex + 1);
-            int num = (int) Common<LoginCom>.Inst.RspData.pdata.curGem;
-            if (item.CostGem > num)
+            int curGem = Common<LoginCom>.Inst.RspData.pdata.curGem;
+            if (item.CostGem > curGem)
             {
                 Common<MessageBox>.Inst.Show(true, null, " not enough Gem ! ");
             }
@@ -247,15 +245,14 @@ namespace Melnolix
             this.mUIInput = this.goChallengeWnd.GetComponent<UIInput>();
             this.mUIInput.MoveLeftCallBack = new UIInput.deMoveLeftCallBack(this.MoveLeft);
             this.mUIInput.MoveRightCallBack = new UIInput.deMoveRightCallBack(this.MoveRight);
-            // The loop bound is written as a literal 9 and must stay in step with mMaxIndex.
-            for (int i = 1; i <= 9; i++)
+            for (int i = 1; i <= this.mMaxIndex; i++)
             {
-                GameObject obj3 = Utility.Control("Music" + i.ToString(), go);
-                GameObject obj4 = Utility.Control("TEXT" + i.ToString(), go);
-                this.mGoDic.Add("TEXT" + i.ToString(), obj4);
-                this.mGoDic.Add("Music" + i.ToString(), obj3);
+                GameObject music = Utility.Control("Music" + i.ToString(), go);
+                GameObject title = Utility.Control("TEXT" + i.ToString(), go);
+                this.mGoDic.Add("TEXT" + i.ToString(), title);
+                this.mGoDic.Add("Music" + i.ToString(), music);
                 InfoUnit item = Singleton<LevelInfoManager>.Inst.GetItem(i);
-                obj3.GetComponent<RawImage>().texture = ResourceMgr.Inst.StageIconGet(item.ICon);
+                music.GetComponent<RawImage>().texture = ResourceMgr.Inst.StageIconGet(item.ICon);
             }
         }
 
@@ -266,9 +263,9 @@ namespace Melnolix
         private void ShowUnLock(bool unlock)
         {
             this.mbLock = !unlock;
-            Text component = this.mGoDic["Price"].GetComponent<Text>();
+            Text price = this.mGoDic["Price"].GetComponent<Text>();
             InfoUnit item = Singleton<LevelInfoManager>.Inst.GetItem(this.mCurIndex + 1);
-            component.text = item.CostGem.ToString();
+            price.text = item.CostGem.ToString();
             // Info and button visibility change only when the lock state flips; the price, the
             // score and the grey state refresh on every call.
             if (this.mGoDic["BtnUnLock"].activeSelf != this.mbLock)
@@ -276,9 +273,9 @@ namespace Melnolix
                 this.mGoDic["BtnUnLock"].SetActive(this.mbLock);
                 this.mGoDic["InfoRoot"].SetActive(unlock);
             }
-            Text text2 = this.mGoDic["PerScore"].GetComponent<Text>();
+            Text perScore = this.mGoDic["PerScore"].GetComponent<Text>();
             int score = Common<LoginCom>.Inst.RspData.pdata.stages[this.mCurIndex].score;
-            text2.text = score.ToString();
+            perScore.text = score.ToString();
             this.mGoDic["Perfect"].SetActive(score >= item.Perfect);
             Utility.SetBtnGray(this.mGoDic["BtnStart"], this.mbLock);
         }
