@@ -32,18 +32,18 @@ namespace Melnolix
             GameObject target = GameObject.Find("/GameSingleton");
             this.goClrWnd = Utility.Control("ColorWnd", target);
             this.mGoDic.Add("ColorWnd", this.goClrWnd);
-            GameObject obj3 = Utility.Control("BtnBlue", this.goClrWnd);
-            this.mGoDic.Add("BtnBlue", obj3);
-            GameObject obj4 = Utility.Control("BtnYellow", this.goClrWnd);
-            this.mGoDic.Add("BtnYellow", obj4);
-            GameObject obj5 = Utility.Control("BtnWhite", this.goClrWnd);
-            this.mGoDic.Add("BtnWhite", obj5);
-            GameObject obj6 = Utility.Control("BtnRed", this.goClrWnd);
-            this.mGoDic.Add("BtnRed", obj6);
-            GameObject obj7 = Utility.Control("BtnClose", this.goClrWnd);
-            this.mGoDic.Add("BtnClose", obj7);
-            GameObject obj8 = Utility.Control("BtnFocus", this.goClrWnd);
-            this.mGoDic.Add("BtnFocus", obj8);
+            GameObject btnBlue = Utility.Control("BtnBlue", this.goClrWnd);
+            this.mGoDic.Add("BtnBlue", btnBlue);
+            GameObject btnYellow = Utility.Control("BtnYellow", this.goClrWnd);
+            this.mGoDic.Add("BtnYellow", btnYellow);
+            GameObject btnWhite = Utility.Control("BtnWhite", this.goClrWnd);
+            this.mGoDic.Add("BtnWhite", btnWhite);
+            GameObject btnRed = Utility.Control("BtnRed", this.goClrWnd);
+            this.mGoDic.Add("BtnRed", btnRed);
+            GameObject btnClose = Utility.Control("BtnClose", this.goClrWnd);
+            this.mGoDic.Add("BtnClose", btnClose);
+            GameObject btnFocus = Utility.Control("BtnFocus", this.goClrWnd);
+            this.mGoDic.Add("BtnFocus", btnFocus);
             this.EventRegister();
         }
 

@@ -36,9 +36,9 @@ namespace Melnolix
 
         private void EventRegister()
         {
-            UIEvent.Inst.RegClick(this.mGoDic[this.STR_GONAME[4]], new UIEvent.OnClickCallBack(this.OnClickBtnAdv));
-            UIEvent.Inst.RegClick(this.mGoDic[this.STR_GONAME[7]], new UIEvent.OnClickCallBack(this.OnClickBtnReStart));
-            UIEvent.Inst.RegClick(this.mGoDic[this.STR_GONAME[6]], new UIEvent.OnClickCallBack(this.OnClickBtnHome));
+            UIEvent.Inst.RegClick(this.mGoDic[this.STR_GONAME[(int) GONAME.BtnAdv]], new UIEvent.OnClickCallBack(this.OnClickBtnAdv));
+            UIEvent.Inst.RegClick(this.mGoDic[this.STR_GONAME[(int) GONAME.BtnReStart]], new UIEvent.OnClickCallBack(this.OnClickBtnReStart));
+            UIEvent.Inst.RegClick(this.mGoDic[this.STR_GONAME[(int) GONAME.BtnHome]], new UIEvent.OnClickCallBack(this.OnClickBtnHome));
         }
 
         public void Init()
@@ -48,23 +48,23 @@ namespace Melnolix
             this.mGoDic.Add("EndWnd", this.goEndWnd);
             // The 3D camera for this screen lives outside the window and starts hidden; Show
             // toggles it together with the window.
-            GameObject obj3 = GameObject.Find("/CameraRoot/EndWndUI3DCam");
-            this.mGoDic.Add("UI3DCamera", obj3);
+            GameObject ui3DCamera = GameObject.Find("/CameraRoot/EndWndUI3DCam");
+            this.mGoDic.Add("UI3DCamera", ui3DCamera);
             this.mGoDic["UI3DCamera"].SetActive(false);
             int length = this.STR_GONAME.Length;
             for (int i = 0; i < length; i++)
             {
-                GameObject obj4 = Utility.Control(this.STR_GONAME[i], this.goEndWnd);
-                this.mGoDic.Add(this.STR_GONAME[i], obj4);
+                GameObject control = Utility.Control(this.STR_GONAME[i], this.goEndWnd);
+                this.mGoDic.Add(this.STR_GONAME[i], control);
             }
-            this.mTopCoin = this.mGoDic[this.STR_GONAME[0]].GetComponent<Text>();
-            this.mTopGem = this.mGoDic[this.STR_GONAME[1]].GetComponent<Text>();
-            this.mDistance = this.mGoDic[this.STR_GONAME[8]].GetComponent<Text>();
-            this.mGOLD = this.mGoDic[this.STR_GONAME[9]].GetComponent<Text>();
-            this.mGEM = this.mGoDic[this.STR_GONAME[10]].GetComponent<Text>();
-            this.mCombo = this.mGoDic[this.STR_GONAME[11]].GetComponent<Text>();
-            this.mEnermy = this.mGoDic[this.STR_GONAME[12]].GetComponent<Text>();
-            this.mTotalScore = this.mGoDic[this.STR_GONAME[13]].GetComponent<Text>();
+            this.mTopCoin = this.mGoDic[this.STR_GONAME[(int) GONAME.TxtCoin]].GetComponent<Text>();
+            this.mTopGem = this.mGoDic[this.STR_GONAME[(int) GONAME.TxtGem]].GetComponent<Text>();
+            this.mDistance = this.mGoDic[this.STR_GONAME[(int) GONAME.DISTANCE]].GetComponent<Text>();
+            this.mGOLD = this.mGoDic[this.STR_GONAME[(int) GONAME.GOLD]].GetComponent<Text>();
+            this.mGEM = this.mGoDic[this.STR_GONAME[(int) GONAME.GEM]].GetComponent<Text>();
+            this.mCombo = this.mGoDic[this.STR_GONAME[(int) GONAME.COMBO]].GetComponent<Text>();
+            this.mEnermy = this.mGoDic[this.STR_GONAME[(int) GONAME.ENERMY]].GetComponent<Text>();
+            this.mTotalScore = this.mGoDic[this.STR_GONAME[(int) GONAME.TOTALSCORE]].GetComponent<Text>();
             this.EventRegister();
         }
 
@@ -105,7 +105,7 @@ namespace Melnolix
         public void ClickReset()
         {
             this.mbClickOnce = true;
-            Utility.SetBtnGray(this.mGoDic[this.STR_GONAME[4]], this.mbClickOnce);
+            Utility.SetBtnGray(this.mGoDic[this.STR_GONAME[(int) GONAME.BtnAdv]], this.mbClickOnce);
         }
 
         public void ComboMaxSet(int combo = 0)
@@ -118,9 +118,9 @@ namespace Melnolix
             this.mDistance.text = dis.ToString();
         }
 
-        public void EnermySet(int dt = 0)
+        public void EnermySet(int enermy = 0)
         {
-            this.mEnermy.text = dt.ToString();
+            this.mEnermy.text = enermy.ToString();
         }
 
         public void GEMSet(int gem = 0)
@@ -146,7 +146,7 @@ namespace Melnolix
             if (flag && this.mbNetWork)
             {
                 this.mbClickOnce = false;
-                Utility.SetBtnGray(this.mGoDic[this.STR_GONAME[4]], this.mbClickOnce);
+                Utility.SetBtnGray(this.mGoDic[this.STR_GONAME[(int) GONAME.BtnAdv]], this.mbClickOnce);
             }
         }
 
@@ -171,14 +171,14 @@ namespace Melnolix
             int gemMax = Common<PlayerCom>.Inst.GemMax;
             int comboMax = Common<PlayerCom>.Inst.ComboMax;
             int attCount = CarAI.Inst.AttCount;
-            score = (int) ((((distance + (coinMax * 0x32)) + (gemMax * 0x32)) + (comboMax * 100)) + (attCount * 450));
+            score = (int) (distance + coinMax * 50 + gemMax * 50 + comboMax * 100 + attCount * 450);
             this.mTotalScore.text = score.ToString();
             int curLevel = Common<GameCom>.Inst.GetCurLevel();
             // Only story races report stage progress; other modes send 0.
             if (Common<GameCom>.Inst.raceMode == RaceMode.Story)
             {
-                float num8 = Common<PlayerCom>.Inst.CurStageProgressGet();
-                Common<EndCom>.Inst.SingleMatch(curLevel, coinMax, gemMax, comboMax, attCount, distance, score, num8);
+                float stageProgress = Common<PlayerCom>.Inst.CurStageProgressGet();
+                Common<EndCom>.Inst.SingleMatch(curLevel, coinMax, gemMax, comboMax, attCount, distance, score, stageProgress);
             }
             else
             {
@@ -198,7 +198,7 @@ namespace Melnolix
                 this.mbNetWork = bOk;
                 if (!this.mbNetWork)
                 {
-                    Utility.SetBtnGray(this.mGoDic[this.STR_GONAME[4]], true);
+                    Utility.SetBtnGray(this.mGoDic[this.STR_GONAME[(int) GONAME.BtnAdv]], true);
                 }
             }
         }

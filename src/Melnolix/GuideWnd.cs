@@ -46,9 +46,9 @@ namespace Melnolix
             }
             else
             {
-                RawImage component = this.goGuideWnd.GetComponent<RawImage>();
+                RawImage image = this.goGuideWnd.GetComponent<RawImage>();
                 // The texture is null if the page resource is missing.
-                component.texture = Resources.Load("UITextures/GuideWnd/" + this.Count.ToString()) as Texture2D;
+                image.texture = Resources.Load("UITextures/GuideWnd/" + this.Count.ToString()) as Texture2D;
             }
         }
 
@@ -57,10 +57,9 @@ namespace Melnolix
             Utility.Show(this.goGuideWnd, bShow);
             // The callback is replaced on every Show; it runs only from the finishing click.
             this.FinisGuide = callback;
-            int num = 1;
-            this.Count = num;
-            RawImage component = this.goGuideWnd.GetComponent<RawImage>();
-            component.texture = Resources.Load("UITextures/GuideWnd/" + num.ToString()) as Texture2D;
+            this.Count = 1;
+            RawImage image = this.goGuideWnd.GetComponent<RawImage>();
+            image.texture = Resources.Load("UITextures/GuideWnd/" + this.Count.ToString()) as Texture2D;
         }
 
         public delegate void FinishGuideCallback();
