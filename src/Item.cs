@@ -399,8 +399,8 @@ public class Item : MonoBehaviour
         obj.transform.localPosition = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y + 0.5f,
                                                   this.transform.localPosition.z + 0.6f);
 
-        // A combo state of 3 or more adds the second hit effect over the basic one.
-        if ((int)ResourceMgr.Inst.ComboStateGet() >= 3)
+        // A combo state of Yellowing or beyond adds the second hit effect over the basic one.
+        if (ResourceMgr.Inst.ComboStateGet() >= ResourceMgr.ComboState.Yellowing)
         {
             if (effectHitLv2 == null)
             {
@@ -411,7 +411,7 @@ public class Item : MonoBehaviour
             obj1.transform.localPosition = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y + 0.5f,
                                                        this.transform.localPosition.z + 0.6f);
         }
-        if ((int)ResourceMgr.Inst.ComboStateGet() >= 5)
+        if (ResourceMgr.Inst.ComboStateGet() >= ResourceMgr.ComboState.Reding)
         {
         }
     }
@@ -429,7 +429,7 @@ public class Item : MonoBehaviour
         var obj = (GameObject)Instantiate(effectCarLv1, Controller.Inst.transform.position, Quaternion.identity);
         obj.transform.parent = Controller.Inst.transform;
         obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, obj.transform.localPosition.z + 0.4f);
-        if ((int)ResourceMgr.Inst.ComboStateGet() >= 3)
+        if (ResourceMgr.Inst.ComboStateGet() >= ResourceMgr.ComboState.Yellowing)
         {
             if (effectCarLv2 == null)
             {
@@ -440,7 +440,7 @@ public class Item : MonoBehaviour
             obj1.transform.parent = Controller.Inst.transform;
             obj1.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, obj.transform.localPosition.z);
         }
-        if ((int)ResourceMgr.Inst.ComboStateGet() >= 5)
+        if (ResourceMgr.Inst.ComboStateGet() >= ResourceMgr.ComboState.Reding)
         {
         }
     }

@@ -170,7 +170,7 @@ public class PatternProcess : MonoBehaviour
         {
             AddBuildingToFloor(count, vPos);
 
-            vPos.z += (int)mLevelListCache[count].Len;
+            vPos.z += mLevelListCache[count].Len;
             ++count;
                                   
             // Spawns one block per frame to spread the instantiation cost.
@@ -261,7 +261,7 @@ public class PatternProcess : MonoBehaviour
         {            
             AddBuildingToFloor(count + mCurIndex, vPos);
 
-            vPos.z += (int)mLevelListCache[count + mCurIndex].Len;
+            vPos.z += mLevelListCache[count + mCurIndex].Len;
             ++count;
 
             yield return 0;
@@ -328,7 +328,7 @@ public class PatternProcess : MonoBehaviour
         // objects (left, mid, right). Block 2 with 32 rows uses rows 64 to 95.
         int begin = index * mPerBlockReward;
         int end = (index + 1) * mPerBlockReward;
-        int sizeOfBlock = (int)mLevelListCache[index].Len;
+        int sizeOfBlock = mLevelListCache[index].Len;
 
 
         Vector3 vTmp = vPos;
@@ -359,7 +359,7 @@ public class PatternProcess : MonoBehaviour
                 // 16 + 0 = 0 and row 31 at 31. -sizeOfBlock / 2 is integer division, so Len 33
                 // gives -16.
                 vPos.z = vPos.z - mergeX + (-sizeOfBlock / 2) + mRewardMarginZ * count;
-                int type = (int)mRewardListCache[i].Left;
+                int type = mRewardListCache[i].Left;
                 // The reward type indexes RewardName directly, so it must lie between 0 and 3.
                 string name = RewardName[type];
 
@@ -381,7 +381,7 @@ public class PatternProcess : MonoBehaviour
             {
                 vPos.x += mRewardMarginX;
 
-                int type = (int)mRewardListCache[i].Mid;
+                int type = mRewardListCache[i].Mid;
                 string name = RewardName[type];
 
                 GameObject go = GameObject.Instantiate(mDicPreCache[name]);
@@ -400,7 +400,7 @@ public class PatternProcess : MonoBehaviour
             {
                 vPos.x += mRewardMarginX;
 
-                int type = (int)mRewardListCache[i].Right;
+                int type = mRewardListCache[i].Right;
                 string name = RewardName[type];
 
                 GameObject go = GameObject.Instantiate(mDicPreCache[name]);
@@ -504,7 +504,7 @@ public class PatternProcess : MonoBehaviour
         // first batch. Two blocks of Len 32 give 32 + 32 + 32 = 96.
         for (int i = 0; i < mCurIndex; ++i)
         {
-            pos += (int)mLevelListCache[i].Len;
+            pos += mLevelListCache[i].Len;
         }
 
         pos += mDefaultLength;
@@ -520,7 +520,7 @@ public class PatternProcess : MonoBehaviour
         // of the batch. Example: mNextIndex 10 with every Len 32 gives 8 * 32 + 32 = 288.
         for (int i = 0; i < mNextIndex - 2; ++i)
         {
-            posZ += (int)mLevelListCache[i].Len;
+            posZ += mLevelListCache[i].Len;
         }
 
         posZ += mDefaultLength;

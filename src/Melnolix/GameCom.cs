@@ -376,8 +376,7 @@ namespace Melnolix
             int maxLen = 0;
             for (int l = 0; l<i; l ++)
             {
-                // Each Len is truncated before summing: lengths 12.7 and 8.4 give 20, not 21.1.
-                maxLen += (int)ruleunitlistPaty0[l].Len;
+                maxLen += ruleunitlistPaty0[l].Len;
             }
             Common<PlayerCom>.Inst.PureDisMaxSet(maxLen);
             return ruleunitlistPaty0;

@@ -217,9 +217,8 @@ namespace Melnolix
         {
             SoundManager.Inst.PlayingSound("ClickBtn");
             CarUnit carItem = Singleton<CarCostManager>.Inst.GetItem(mCurIndex + 1);
-            // The coin total is cast to int before comparing. For example, a cost of 500 with 499
-            // coins shows the message and nothing is bought.
-            int curCoin = (int)Common<LoginCom>.Inst.RspData.pdata.curCoin;
+            // For example, a cost of 500 with 499 coins shows the message and nothing is bought.
+            int curCoin = Common<LoginCom>.Inst.RspData.pdata.curCoin;
             if (carItem.Cost > curCoin)
             {
                 Common<MessageBox>.Inst.Show(true, null, " not enough coin ! ");

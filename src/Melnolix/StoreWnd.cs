@@ -50,7 +50,7 @@ namespace Melnolix
                 return;
             }
 
-            int curCoin = (int)Common<LoginCom>.Inst.RspData.pdata.curCoin;
+            int curCoin = Common<LoginCom>.Inst.RspData.pdata.curCoin;
             if (item.PRICE > curCoin)
             {
                 Common<MessageBox>.Inst.Show(true, null, " not enough coin ! ");
