@@ -99,7 +99,7 @@ public class CalmDownAdv : MonoBehaviour {
     string StringFormat()
     {
         // 125 seconds shows as "2:5"; seconds are not zero-padded.
-        int minute = (int)((float)calmdown / 60.0f);
+        int minute = (int)(calmdown / 60.0f);
         int sec = (int)(calmdown % 60.0f);
         return minute.ToString() + ":" + sec.ToString();
     }

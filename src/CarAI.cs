@@ -120,7 +120,7 @@ public class CarAI : MonoBehaviour
     /// </summary>
     void InitAttackedEffect()
     {
-        if (goAttacked == (GameObject)null)
+        if (goAttacked == null)
         {
             Log.Inst.Error(" AttackEffect  prefab is null! ");
             return;
@@ -248,8 +248,8 @@ public class CarAI : MonoBehaviour
         {
             // getRandom(200) / 100 is 0 or 1 by integer division, e.g. 7 + 150/100 = 8, and 8 % 2
             // = 0 gives Left.
-            int num = (int)Time.time + getRandom(200) / 100;
-            int index = num % 2;
+            int seed = (int)Time.time + getRandom(200) / 100;
+            int index = seed % 2;
 
             switch (index)
             {
@@ -274,8 +274,8 @@ public class CarAI : MonoBehaviour
     /// </summary>
     void CarAIthinkState(AI max = AI.MAX)
     {
-        int num = dirRandom();
-        switch(num)
+        int dir = dirRandom();
+        switch(dir)
         {
             case (int)AI.NORMAL:
                 setCarAIState(AI.NORMAL);

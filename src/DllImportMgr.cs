@@ -77,8 +77,7 @@ public class DllImportMgr : MonoBehaviour {
 
     public void Pay( string msg )
     {
-        int index = 0;
-        index  = 6 + int.Parse(msg);
+        int index = 6 + int.Parse(msg);
 
         PriceUnit pu = CostPriceManager.Inst.GetItem(index);  
         var pd = Common<LoginCom>.Inst.RspData.pdata;

@@ -82,9 +82,6 @@ namespace Melnolix
 
         public void DeInit()
         {
-            int animCount = 0;
-            int i = 0;
-            GameObject play = null;
         }
     }
 }

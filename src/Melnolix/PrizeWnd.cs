@@ -183,11 +183,11 @@ namespace Melnolix
             int len = Common<LoginCom>.Inst.RspData.pdata.stages.Length;
             for (int i = 0; i < len; ++i)
             {
-                int unlockPerfect = Common<LoginCom>.Inst.RspData.pdata.stages[i].score;
+                int score = Common<LoginCom>.Inst.RspData.pdata.stages[i].score;
                 int target = Singleton<LevelInfoManager>.Inst.GetItem(i + 1).Perfect;
                 // A stage counts as perfect when its score reaches the level's Perfect value, the
                 // boundary included.
-                bool perfect = unlockPerfect >= target;
+                bool perfect = score >= target;
 
                 mGoDic["PerfectLock" + (i + 1).ToString()].SetActive(!perfect);
 
