@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Jobs 15 and 17: the home ad (GetGem) with its 300 s cooldown, and the network watch.</summary>
+/// <summary>The home ad (GetGem) with its 300 s cooldown, and the network watch.</summary>
 public class AdTests
 {
     static int Ads(Game g)

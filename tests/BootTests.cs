@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-/// <summary>Job 1: boot to home with the tables, the record and the windows.</summary>
+/// <summary>Boot to home with the tables, the record and the windows.</summary>
 public class BootTests
 {
     [Fact]

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Job 11, the stage picker: move, lock, price, score, unlock with gems, close.</summary>
+/// <summary>The stage picker: move, lock, price, score, unlock with gems, close.</summary>
 public class ChallengeWndTests
 {
     [Fact]

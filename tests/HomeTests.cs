@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Jobs 2 and 12: the home screen's car carousel, and the prize window.</summary>
+/// <summary>The home screen's car carousel, and the prize window.</summary>
 public class HomeTests
 {
     [Fact]

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Jobs 13 and 18: the options window's sound switch, and the first start's guide.</summary>
+/// <summary>The options window's sound switch, and the first start's guide.</summary>
 public class OptionsGuideTests
 {
     [Fact]

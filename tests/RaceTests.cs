@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-/// <summary>Jobs 4 to 10: the story race from the home screen. Level 1's first block: middle-lane
+/// <summary>The story race from the home screen. Level 1's first block: middle-lane
 /// coins on rows 9-15 and 28-31, left-lane gems on rows 21-23, barriers on row 18 (right), 26 (left)
 /// and 52 (right); the player starts 9.5 before row 1 at 10 a second.</summary>
 public class RaceTests

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Jobs 3 and 14: buying a car on the home screen, and the store.</summary>
+/// <summary>Buying a car on the home screen, and the store.</summary>
 public class ShopTests
 {
     [Fact]
