@@ -265,8 +265,8 @@ public class CarAI : MonoBehaviour
             // 0 maps to LEFT (1) and 1 maps to RIGHT (2).
             return index + 1;               // LEFT or RIGHT
         }
-        // Reached only if myDir is none of the three lanes; 0 is read as NORMAL.
-        return 0;
+        // Reached only if myDir is none of the three lanes.
+        return (int)AI.NORMAL;
     }
 
     /// <summary>

@@ -132,11 +132,11 @@ public class MainScript : MonoBehaviour {
 
         GameObject tmpMainCam = GameObject.Find("/CameraRoot/Main Camera");
 
-        CameraFollow CFllow = tmpMainCam.GetComponent<CameraFollow>();
+        CameraFollow cameraFollow = tmpMainCam.GetComponent<CameraFollow>();
 
-        if (CFllow == null)
+        if (cameraFollow == null)
         {
-            CFllow = tmpMainCam.AddComponent<CameraFollow>();
+            cameraFollow = tmpMainCam.AddComponent<CameraFollow>();
         }
 
         // One frame passes so that a newly added CameraFollow runs its Start before its target is

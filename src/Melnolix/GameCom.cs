@@ -280,122 +280,122 @@ namespace Melnolix
            
             // Levels 1 to 9 each map to their own table. Any other value logs an error and returns
             // an empty list, not null.
-            List<LvUnit> ruleunitlistPaty0 = new List<LvUnit>();
+            List<LvUnit> unitList = new List<LvUnit>();
             switch (lv)
             {
                 case 1:
-                    CollectUnits(Singleton<LvUnitOneManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
+                    CollectUnits(Singleton<LvUnitOneManager>.Inst.GetAllItem(), ref unitList);
                     break;
                 case 2:
-                    CollectUnits(Singleton<LvUnitTwoManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
+                    CollectUnits(Singleton<LvUnitTwoManager>.Inst.GetAllItem(), ref unitList);
                     break;
                 case 3:
-                    CollectUnits(Singleton<LvUnitThreeManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
+                    CollectUnits(Singleton<LvUnitThreeManager>.Inst.GetAllItem(), ref unitList);
                     break;
                 case 4:
-                    CollectUnits(Singleton<LvUnitFourManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
+                    CollectUnits(Singleton<LvUnitFourManager>.Inst.GetAllItem(), ref unitList);
                     break;
                 case 5:
-                    CollectUnits(Singleton<LvUnitFiveManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
+                    CollectUnits(Singleton<LvUnitFiveManager>.Inst.GetAllItem(), ref unitList);
                     break;
                 case 6:
-                    CollectUnits(Singleton<LvUnitSixManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
+                    CollectUnits(Singleton<LvUnitSixManager>.Inst.GetAllItem(), ref unitList);
                     break;
                 case 7:
-                    CollectUnits(Singleton<LvUnitSevenManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
+                    CollectUnits(Singleton<LvUnitSevenManager>.Inst.GetAllItem(), ref unitList);
                     break;
                 case 8:
-                    CollectUnits(Singleton<LvUnitEightManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
+                    CollectUnits(Singleton<LvUnitEightManager>.Inst.GetAllItem(), ref unitList);
                     break;
                 case 9:
-                    CollectUnits(Singleton<LvUnitNineManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
+                    CollectUnits(Singleton<LvUnitNineManager>.Inst.GetAllItem(), ref unitList);
                     break;
                 default:
                     Log.Inst.Error(" cur lv = " + lv.ToString() + "is error !");
                     break;
             }
-            return ruleunitlistPaty0;
+            return unitList;
         }
 
         public List<LvReward> LoadReward(int lv)
         {
             // Same level mapping and empty-list result as LoadUnit, for the reward tables.
-            List<LvReward> ruleRewardListPaty0 = new List<LvReward>();
+            List<LvReward> rewardList = new List<LvReward>();
             switch (lv)
             {
                 case 1:
-                    CollectRewards(Singleton<LvRwOneManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
+                    CollectRewards(Singleton<LvRwOneManager>.Inst.GetAllItem(), ref rewardList);
                     break;
                 case 2:
-                    CollectRewards(Singleton<LvRwTwoManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
+                    CollectRewards(Singleton<LvRwTwoManager>.Inst.GetAllItem(), ref rewardList);
                     break;
                 case 3:
-                    CollectRewards(Singleton<LvRwThreeManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
+                    CollectRewards(Singleton<LvRwThreeManager>.Inst.GetAllItem(), ref rewardList);
                     break;
                 case 4:
-                    CollectRewards(Singleton<LvRwFourManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
+                    CollectRewards(Singleton<LvRwFourManager>.Inst.GetAllItem(), ref rewardList);
                     break;
                 case 5:
-                    CollectRewards(Singleton<LvRwFiveManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
+                    CollectRewards(Singleton<LvRwFiveManager>.Inst.GetAllItem(), ref rewardList);
                     break;
                 case 6:
-                    CollectRewards(Singleton<LvRwSixManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
+                    CollectRewards(Singleton<LvRwSixManager>.Inst.GetAllItem(), ref rewardList);
                     break;
                 case 7:
-                    CollectRewards(Singleton<LvRwSevenManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
+                    CollectRewards(Singleton<LvRwSevenManager>.Inst.GetAllItem(), ref rewardList);
                     break;
                 case 8:
-                    CollectRewards(Singleton<LvRwEightManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
+                    CollectRewards(Singleton<LvRwEightManager>.Inst.GetAllItem(), ref rewardList);
                     break;
                 case 9:
-                    CollectRewards(Singleton<LvRwNineManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
+                    CollectRewards(Singleton<LvRwNineManager>.Inst.GetAllItem(), ref rewardList);
                     break;
                 default:
                     Log.Inst.Error(" cur lv = " + lv.ToString() + "is error !");
                     break;
             }
-            return ruleRewardListPaty0;
+            return rewardList;
         }
 
         public List<LvUnit> LoadUnits(int lv)
         {
             // Collects every unit from tables one to nine in that order, whatever lv is. It also
             // sets the stage length that PlayerCom.CurStageProgressGet divides by.
-            List<LvUnit> ruleunitlistPaty0 = new List<LvUnit>();
-            CollectUnits(Singleton<LvUnitOneManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
-            CollectUnits(Singleton<LvUnitTwoManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
-            CollectUnits(Singleton<LvUnitThreeManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
-            CollectUnits(Singleton<LvUnitFourManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
-            CollectUnits(Singleton<LvUnitFiveManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
-            CollectUnits(Singleton<LvUnitSixManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
-            CollectUnits(Singleton<LvUnitSevenManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
-            CollectUnits(Singleton<LvUnitEightManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
-            CollectUnits(Singleton<LvUnitNineManager>.Inst.GetAllItem(), ref ruleunitlistPaty0);
+            List<LvUnit> unitList = new List<LvUnit>();
+            CollectUnits(Singleton<LvUnitOneManager>.Inst.GetAllItem(), ref unitList);
+            CollectUnits(Singleton<LvUnitTwoManager>.Inst.GetAllItem(), ref unitList);
+            CollectUnits(Singleton<LvUnitThreeManager>.Inst.GetAllItem(), ref unitList);
+            CollectUnits(Singleton<LvUnitFourManager>.Inst.GetAllItem(), ref unitList);
+            CollectUnits(Singleton<LvUnitFiveManager>.Inst.GetAllItem(), ref unitList);
+            CollectUnits(Singleton<LvUnitSixManager>.Inst.GetAllItem(), ref unitList);
+            CollectUnits(Singleton<LvUnitSevenManager>.Inst.GetAllItem(), ref unitList);
+            CollectUnits(Singleton<LvUnitEightManager>.Inst.GetAllItem(), ref unitList);
+            CollectUnits(Singleton<LvUnitNineManager>.Inst.GetAllItem(), ref unitList);
 
-            int i = ruleunitlistPaty0.Count;
+            int i = unitList.Count;
             int maxLen = 0;
             for (int l = 0; l<i; l ++)
             {
-                maxLen += ruleunitlistPaty0[l].Len;
+                maxLen += unitList[l].Len;
             }
             Common<PlayerCom>.Inst.PureDisMaxSet(maxLen);
-            return ruleunitlistPaty0;
+            return unitList;
         }
 
         public List<LvReward> LoadRewards(int lv)
         {
             // Rewards from all nine tables in order one to nine; nothing else is updated.
-            List<LvReward> ruleRewardListPaty0 = new List<LvReward>();
-            CollectRewards(Singleton<LvRwOneManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
-            CollectRewards(Singleton<LvRwTwoManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
-            CollectRewards(Singleton<LvRwThreeManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
-            CollectRewards(Singleton<LvRwFourManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
-            CollectRewards(Singleton<LvRwFiveManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
-            CollectRewards(Singleton<LvRwSixManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
-            CollectRewards(Singleton<LvRwSevenManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
-            CollectRewards(Singleton<LvRwEightManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
-            CollectRewards(Singleton<LvRwNineManager>.Inst.GetAllItem(), ref ruleRewardListPaty0);
-            return ruleRewardListPaty0;
+            List<LvReward> rewardList = new List<LvReward>();
+            CollectRewards(Singleton<LvRwOneManager>.Inst.GetAllItem(), ref rewardList);
+            CollectRewards(Singleton<LvRwTwoManager>.Inst.GetAllItem(), ref rewardList);
+            CollectRewards(Singleton<LvRwThreeManager>.Inst.GetAllItem(), ref rewardList);
+            CollectRewards(Singleton<LvRwFourManager>.Inst.GetAllItem(), ref rewardList);
+            CollectRewards(Singleton<LvRwFiveManager>.Inst.GetAllItem(), ref rewardList);
+            CollectRewards(Singleton<LvRwSixManager>.Inst.GetAllItem(), ref rewardList);
+            CollectRewards(Singleton<LvRwSevenManager>.Inst.GetAllItem(), ref rewardList);
+            CollectRewards(Singleton<LvRwEightManager>.Inst.GetAllItem(), ref rewardList);
+            CollectRewards(Singleton<LvRwNineManager>.Inst.GetAllItem(), ref rewardList);
+            return rewardList;
         }
 
     }
